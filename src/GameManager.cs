@@ -456,7 +456,7 @@ public class GameManager : MonoBehaviour {
 				InteractiveObject temp = (hit.collider.gameObject.GetComponent(typeof(InteractiveObject))) as InteractiveObject;
 				if ( temp != null) {
 					InteractiveObject.Cursor cursor = temp.getCursor();
-					if ( cursor == InteractiveObject.Cursor.PickUp) {
+					if ( cursor == InteractiveObject.Cursor.Pickup) {
 						NGUITools.SetActive(useCursor.gameObject, false);
 						NGUITools.SetActive(pickUpCursor.gameObject, true);
 					} else if ( cursor == InteractiveObject.Cursor.Use) {
