@@ -194,6 +194,7 @@ public class GameManager : MonoBehaviour {
 		
 		languagePopupList.selection = PlayerPrefs.GetString(LANG_KEY, strLanguage);
 		sensativity = PlayerPrefs.GetFloat(SENS_KEY, 0.8f);
+		firstPersonControl.sensativity = sensativity;
 		lowRes = PlayerPrefsX.GetBool(LOWRES_KEY, false);
 		monochrome = PlayerPrefsX.GetBool(MONOCHROME_KEY, false);
 		maxLevelCompleted = PlayerPrefs.GetInt(MAX_LEVEL_COMPLETED, 0);

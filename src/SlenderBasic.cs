@@ -122,6 +122,7 @@ public class SlenderBasic : FSMSystem
 
     public void StartStatic()
     {
+        gameManager.glEffects.on = true;
     }
 
     public void SetIdleAnimation() {

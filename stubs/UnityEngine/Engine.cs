@@ -13,7 +13,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal static List<GameObject> objects = new List<GameObject>();
+		public static readonly List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static bool building;
 		internal static Action afterLoad;
@@ -31,7 +31,8 @@ namespace UnityEngine
 		// Starts afresh: no objects, no scenes, time at zero. PlayerPrefs are read from their file.
 		public static void Reset()
 		{
-			objects.Clear(); destroyQueue.Clear(); scenes.Clear(); routines.Clear(); keys.Clear(); layers.Clear();
+			foreach (GameObject go in objects.ToArray()) Kill(go);
+			destroyQueue.Clear(); scenes.Clear(); routines.Clear(); keys.Clear(); layers.Clear();
 			pendingLoad = -1; fixedTime = 0; quit = false; afterLoad = null; pendingOp = null;
 			Time.time = Time.deltaTime = 0; Time.timeScale = 1;
 			Application.loadedLevel = 0; Application.targetFrameRate = -1; Application.capturedScreenshot = null;
@@ -40,6 +41,8 @@ namespace UnityEngine
 			Handheld.vibrations = 0; Handheld.activityIndicator = false;
 			PlayerPrefs.Load();
 		}
+
+		public static void PressKey(KeyCode key) { keys.Add(key); }
 
 		public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static int SceneCount { get { return scenes.Count; } }
@@ -54,9 +57,9 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) Unlist(child.gameObject);
 		}
 
-		// Loads a level now: everything not kept goes, the scene is built, then Awake and
-		// OnLevelWasLoaded; Start follows on the next frame.
-		public static void Load(int index)
+		// Loads a level now: everything not kept goes, the scene is built, then Awake and, but for
+		// the first scene at start-up, OnLevelWasLoaded; Start follows on the next frame.
+		public static void Load(int index, bool loadedByScript = true)
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (!go.transform.root.gameObject.kept) Kill(go);
@@ -67,7 +70,7 @@ namespace UnityEngine
 			Application.loadedLevel = index;
 			Awaken(objects.Skip(first).SelectMany(g => g.components).ToList());
 			foreach (GameObject go in objects.ToArray())
-				if (go.activeInHierarchy) go.SendMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);
+				if (loadedByScript && go.activeInHierarchy) go.SendMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);
 			if (pendingOp != null) { pendingOp.isDone = true; pendingOp = null; }
 			Action after = afterLoad;
 			afterLoad = null;

@@ -252,6 +252,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		internal static System.Random rng = new System.Random();
+		public static int seed { set { rng = new System.Random(value); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		// The integer form leaves out max, as Unity's does.
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }

@@ -152,7 +152,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 	}
 
-	public sealed class Transform : Component
+	public sealed class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -170,6 +170,7 @@ namespace UnityEngine
 				value?.children.Add(this);
 			}
 		}
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public Transform root { get { return parent == null ? this : parent.root; } }
 
 		public Vector3 position

@@ -111,7 +111,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Walks straight toward its destination on the surface until within stoppingDistance.
+	// Walks straight toward its destination, at its own height, until within stoppingDistance.
 	public class NavMeshAgent : Behaviour
 	{
 		Vector3 destination;
@@ -134,9 +134,9 @@ namespace UnityEngine
 		void Update()
 		{
 			if (!hasPath || remainingDistance <= stoppingDistance) return;
-			Vector3 p = Vector3.MoveTowards(transform.position, destination, Mathf.Min(speed * Time.deltaTime, remainingDistance));
-			NavMesh.SamplePosition(p, out NavMeshHit hit, 100, -1);
-			transform.position = hit.position;
+			Vector3 target = destination;
+			target.y = transform.position.y;
+			transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
 		}
 	}
 
