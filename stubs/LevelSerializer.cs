@@ -53,17 +53,14 @@ public static class LevelSerializer
 
 	static void Apply(Saved saved)
 	{
-		Dictionary<string, Entry> byKey = new Dictionary<string, Entry>();
-		foreach (Entry e in saved.Objects) byKey[e.Name + "#" + byKey.Keys.Count(k => k.StartsWith(e.Name + "#"))] = e;
-		HashSet<string> names = new HashSet<string>(saved.Objects.Select(e => e.Name));
-		Dictionary<string, int> seen = new Dictionary<string, int>();
+		Dictionary<string, int> count = new Dictionary<string, int>();
+		Dictionary<string, Entry> byKey = saved.Objects.ToDictionary(e => Order(count, e.Name));
+		count.Clear();
 		foreach (GameObject go in Engine.objects.ToArray())
 		{
-			seen.TryGetValue(go.name, out int n);
-			seen[go.name] = n + 1;
-			if (!byKey.TryGetValue(go.name + "#" + n, out Entry e))
+			if (!byKey.TryGetValue(Order(count, go.name), out Entry e))
 			{
-				if (names.Contains(go.name)) UnityEngine.Object.Destroy(go);
+				if (byKey.ContainsKey(go.name + "#0")) UnityEngine.Object.Destroy(go);
 				continue;
 			}
 			go.SetActive(e.Active);
@@ -73,18 +70,25 @@ public static class LevelSerializer
 		foreach (GameObject go in Engine.objects.ToArray()) go.SendMessage("OnDeserialized", null, SendMessageOptions.DontRequireReceiver);
 	}
 
+	// The name with its order among the objects of that name so far.
+	static string Order(Dictionary<string, int> count, string name)
+	{
+		count.TryGetValue(name, out int n);
+		count[name] = n + 1;
+		return name + "#" + n;
+	}
+
 	// Every public field of a plain type on the object's components, the transform's own three
 	// included, keyed by component type, its order among its type, and field name.
 	static IEnumerable<KeyValuePair<string, Tuple<object, FieldInfo>>> Fields(GameObject go)
 	{
-		Dictionary<Type, int> order = new Dictionary<Type, int>();
+		Dictionary<string, int> count = new Dictionary<string, int>();
 		foreach (Component c in go.components)
 		{
-			order.TryGetValue(c.GetType(), out int n);
-			order[c.GetType()] = n + 1;
+			string key = Order(count, c.GetType().Name);
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (Plain(f.FieldType))
-					yield return new KeyValuePair<string, Tuple<object, FieldInfo>>(c.GetType().Name + n + "." + f.Name, Tuple.Create((object)c, f));
+					yield return new KeyValuePair<string, Tuple<object, FieldInfo>>(key + "." + f.Name, Tuple.Create((object)c, f));
 		}
 	}
 

@@ -237,13 +237,12 @@ namespace UnityEngine
 	}
 
 	public class Coroutine { }
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float until;
 		public WaitForSeconds(float seconds) { until = Time.time + seconds; }
 	}
-	public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } }
+	public class AsyncOperation { public bool isDone { get; internal set; } }
 
 	public static class Time
 	{
