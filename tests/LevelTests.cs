@@ -38,6 +38,8 @@ public class LevelTests : HostTest
 		Do("press Interact", "step");
 		Assert.Equal(7, Pages().Length);
 		Assert.Contains("\"1/8\"", OnScreen());
+		game.Run("press Interact");
+		Assert.Equal(1, gm.pageCount);
 		Assert.Equal("foundPage", AudioSource.lastClipAtPoint.name);
 
 		GameObject radio = Named("Radio");

@@ -62,7 +62,7 @@ namespace UnityEngine
 		public static void Load(int index, bool loadedByScript = true)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (!go.transform.root.gameObject.kept) Kill(go);
+				if (go && !go.transform.root.gameObject.kept) Kill(go);
 			building = true;
 			int first = objects.Count;
 			scenes[index].Value();
@@ -131,7 +131,7 @@ namespace UnityEngine
 				foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
 				go.transform.parent = null;
 			}
-			else if (o is Component comp) comp.gameObject.components.Remove(comp);
+			else if (o is Component comp) comp.owner.components.Remove(comp);
 		}
 
 		internal static void Awaken(List<Component> components)
@@ -185,7 +185,7 @@ namespace UnityEngine
 			foreach (Component c in src.components.Skip(1))
 			{
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-				n.gameObject = go;
+				n.owner = go;
 				n.name = go.name;
 				go.components.Add(n);
 				map[c] = n;

@@ -72,7 +72,7 @@ namespace UnityEngine
 		{
 			this.name = name;
 			transform = new Transform();
-			transform.gameObject = this;
+			transform.owner = this;
 			components.Add(transform);
 			Engine.objects.Add(this);
 		}
@@ -98,7 +98,7 @@ namespace UnityEngine
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(req.type) == null) AddComponent(req.type);
 			Component c = (Component)Activator.CreateInstance(type, true);
-			c.gameObject = this;
+			c.owner = this;
 			c.name = name;
 			Engine.SerializerDefaults(c);
 			components.Add(c);
@@ -124,9 +124,19 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 	}
 
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Component : Object
 	{
-		public GameObject gameObject;
+		internal GameObject owner;
+		// As in Unity, a destroyed component no longer leads to its object.
+		public GameObject gameObject
+		{
+			get { if (destroyed) throw new MissingReferenceException("The " + GetType().Name + " has been destroyed but you are still trying to access it."); return owner; }
+		}
 		public Transform transform { get { return gameObject.transform; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
