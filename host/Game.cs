@@ -54,7 +54,12 @@ public class Game
 		}
 	}
 
-	static float Num(string[] w, int i) { return w.Length > i ? float.Parse(w[i], CultureInfo.InvariantCulture) : 0; }
+	// A number the player typed; 0 where there is none.
+	static float Num(string[] w, int i)
+	{
+		float.TryParse(w.Length > i ? w[i] : "", NumberStyles.Float, CultureInfo.InvariantCulture, out float v);
+		return v;
+	}
 
 	static string Input(string refusal)
 	{

@@ -24,7 +24,7 @@ namespace UnityEngine
 		static int pendingLoad = -1;
 		static AsyncOperation pendingOp;
 		static double fixedTime;
-		public const float FixedStep = 0.02f;
+		const float FixedStep = 0.02f;
 		public static bool quit;
 		public static Dictionary<string, int> layers = new Dictionary<string, int>();
 
