@@ -115,14 +115,16 @@ public static class Scenes
 		GameManager gm = Add<GameManager>(gmObject);
 
 		Func<string, GameObject> panel = name => { GameObject p = Make(name, root.transform, Vector3.zero); Add<UIPanel>(p); return p; };
-		Func<GameObject, string, string, UIButton> button = (p, name, message) =>
+		// A widget under its panel, wired to send its message to GameManager.
+		Func<GameObject, string, string, GameObject> widget = (p, name, message) =>
 		{
-			GameObject b = Make(name, p.transform, Vector3.zero);
-			if (message != null) wiring[b] = new KeyValuePair<GameObject, string>(gmObject, message);
-			return Add<UIButton>(b);
+			GameObject w = Make(name, p.transform, Vector3.zero);
+			if (message != null) wiring[w] = new KeyValuePair<GameObject, string>(gmObject, message);
+			return w;
 		};
+		Func<GameObject, string, string, UIButton> button = (p, name, message) => Add<UIButton>(widget(p, name, message));
 		Func<GameObject, string, string, UILabel> label = (p, name, text) => { UILabel l = Add<UILabel>(Make(name, p.transform, Vector3.zero)); l.text = text; return l; };
-		Func<GameObject, string, string, UISlider> slider = (p, name, message) => Add<UISlider>(button(p, name, message).gameObject);
+		Func<GameObject, string, string, UISlider> slider = (p, name, message) => Add<UISlider>(widget(p, name, message));
 		Func<GameObject, string, UISprite> sprite = (p, name) => Add<UISprite>(Make(name, p.transform, Vector3.zero));
 
 		GameObject background = panel("Background");
@@ -153,9 +155,9 @@ public static class Scenes
 
 		GameObject options = panel("Options");
 		gm.sensativitySlider = slider(options, "Sensitivity", "OnSensativitySliderChange");
-		gm.lowResCheckbox = Add<UICheckbox>(button(options, "Low Resolution", "OnLowResActivate").gameObject);
-		gm.monochromeCheckbox = Add<UICheckbox>(button(options, "Monochrome", "OnMonochromeActivate").gameObject);
-		gm.languagePopupList = Add<UIPopupList>(button(options, "Language", "OnLanguageSelectionChange").gameObject);
+		gm.lowResCheckbox = Add<UICheckbox>(widget(options, "Low Resolution", "OnLowResActivate"));
+		gm.monochromeCheckbox = Add<UICheckbox>(widget(options, "Monochrome", "OnMonochromeActivate"));
+		gm.languagePopupList = Add<UIPopupList>(widget(options, "Language", "OnLanguageSelectionChange"));
 		wiring[button(options, "Half Resolution", null).gameObject] = new KeyValuePair<GameObject, string>(controller, "ToggleResolution");
 		button(options, "OK", "OnOptionsOKButtonPressed");
 
