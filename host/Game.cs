@@ -140,9 +140,10 @@ public class Game
 		SlenderBasic creature = (SlenderBasic)UnityEngine.Object.FindObjectOfType(typeof(SlenderBasic));
 		if (creature != null)
 			s.AppendFormat(CultureInfo.InvariantCulture, "creature {0} at {1} {2:F1} away, ", creature.CurrentState.GetType().Name, creature.transform.position, creature.GetDistanceToPlayer());
-		s.AppendFormat(CultureInfo.InvariantCulture, "static {0:F2}{1}, flashlight {2}, fog {3}, music {4}, heartbeat {5}",
+		s.AppendFormat(CultureInfo.InvariantCulture, "static {0:F2}{1}, flashlight {2}, fog {3}, music {4}, heartbeat {5}, screen {6}x{7}{8}",
 			gm.staticIntensity, gm.glEffects.on ? " (on)" : "", gm.flashlight.enabled ? "on" : "off", RenderSettings.fog ? RenderSettings.fogColor.ToString() : "off",
-			gm.talvolioMusic.audio.isPlaying ? "playing" : "paused", gm.heart.audio.isPlaying ? gm.heart.audio.clip.name : "silent");
+			gm.talvolioMusic.audio.isPlaying ? "playing" : "paused", gm.heart.audio.isPlaying ? gm.heart.audio.clip.name : "silent",
+			UnityEngine.Screen.width, UnityEngine.Screen.height, Camera.main.GetComponent<GrayscaleEffect>() != null ? " in grey" : "");
 		if (Physics.Raycast(camera.position, camera.forward, out RaycastHit hit))
 			s.AppendFormat(CultureInfo.InvariantCulture, "\nahead: {0} {1:F1} away", hit.collider.name, hit.distance);
 		string seen = string.Join(", ", GameObject.FindGameObjectsWithTag("InteractiveObject").Concat(GameObject.FindGameObjectsWithTag("Slenderman"))
