@@ -141,10 +141,10 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public AudioSource audio { get { return gameObject.GetComponent<AudioSource>(); } }
-		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
+		public AudioSource audio { get { return gameObject.audio; } }
+		public Collider collider { get { return gameObject.collider; } }
 		public Camera camera { get { return gameObject.GetComponent<Camera>(); } }
-		public Animation animation { get { return gameObject.GetComponent<Animation>(); } }
+		public Animation animation { get { return gameObject.animation; } }
 		public ParticleSystem particleSystem { get { return gameObject.GetComponent<ParticleSystem>(); } }
 	}
 
