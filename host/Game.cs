@@ -35,6 +35,7 @@ public class Game
 			case "set": return w.Length < 3 ? "set what to what?" : Input(Set(string.Join(" ", w.Skip(1).Take(w.Length - 2)), w[w.Length - 1]));
 			case "touch": case "drag": case "release": return Input(Touch(w));
 			case "joy":
+				if (!Scenes.pads["joystick"].activeInHierarchy) return "no joystick on the screen";
 				Scenes.pads["joystick"].SendMessage("OnJoystick", new Vector2(Num(w, 1), Num(w, 2)), SendMessageOptions.DontRequireReceiver);
 				return Input(null);
 			case "key":

@@ -86,14 +86,14 @@ public static class Scenes
 		rain.maxEmissionRate = 1000;
 		GameObject heart = Make("Heart", player.transform, Vector3.zero);
 		Add<AudioSource>(heart);
-		Add<HearbeatGenerator>(heart);
+		GameObject heartbeat = Make("Heartbeat Generator", player.transform, Vector3.zero);
+		Add<AudioSource>(heartbeat).clip = Clip("heartbeat");
+		Add<HearbeatGenerator>(heartbeat);
 
 		GameObject music = Make("Music", null, Vector3.zero);
 		TALVOLIOMusic talvolioMusic = Add<TALVOLIOMusic>(music);
 		talvolioMusic.menuMusic = Clip("menuMusic");
 		Add<FogControl>(Make("Fog", null, Vector3.zero)).fogColor = new Color(0.02f, 0.02f, 0.05f);
-		GameObject controller = Make("GameController", null, Vector3.zero);
-		Add<GameController>(controller);
 
 		// The interface: a UIRoot scaled to UiHeight units, its orthographic camera, the panels.
 		GameObject root = Make("UI Root", null, Vector3.zero);
@@ -113,6 +113,7 @@ public static class Scenes
 		Add<AudioSource>(gmObject);
 		Add<TALVOLIOUtils>(gmObject);
 		GameManager gm = Add<GameManager>(gmObject);
+		Add<GameController>(gmObject);
 
 		Func<string, GameObject> panel = name => { GameObject p = Make(name, root.transform, Vector3.zero); Add<UIPanel>(p); return p; };
 		// A widget under its panel, wired to send its message to GameManager.
@@ -158,7 +159,7 @@ public static class Scenes
 		gm.lowResCheckbox = Add<UICheckbox>(widget(options, "Low Resolution", "OnLowResActivate"));
 		gm.monochromeCheckbox = Add<UICheckbox>(widget(options, "Monochrome", "OnMonochromeActivate"));
 		gm.languagePopupList = Add<UIPopupList>(widget(options, "Language", "OnLanguageSelectionChange"));
-		wiring[button(options, "Half Resolution", null).gameObject] = new KeyValuePair<GameObject, string>(controller, "ToggleResolution");
+		wiring[button(options, "Half Resolution", null).gameObject] = new KeyValuePair<GameObject, string>(gmObject, "ToggleResolution");
 		button(options, "OK", "OnOptionsOKButtonPressed");
 
 		GameObject credits = panel("Credits");
@@ -185,8 +186,8 @@ public static class Scenes
 		button(hud, "Flashlight", "OnFlashlightButtonPressed");
 		button(hud, "Camera", "OnCameraButtonPressed");
 		gm.interactButton = button(hud, "Interact", "OnInteractButtonPressed");
-		gm.pickUpCursor = sprite(hud, "Pick Up Cursor");
-		gm.useCursor = sprite(hud, "Use Cursor");
+		gm.pickUpCursor = sprite(gm.interactButton.gameObject, "Pick Up Cursor");
+		gm.useCursor = sprite(gm.interactButton.gameObject, "Use Cursor");
 		gm.tapScreenButton = button(hud, "Tap Screen", "OnTapScreenButtonPressed");
 		gm.escapeProgressBar = slider(hud, "Escape", null);
 		gm.zoomSlider = slider(hud, "Zoom", "OnZoomSliderChange");
@@ -235,8 +236,8 @@ public static class Scenes
 		foreach (GameObject p in new[] { background, levels, conditions, options, credits, help, quit, resume, loading, hud, win, lose })
 			NGUITools.SetActive(p, false);
 
-		// A joystick, and a corner view whose camera fits two corners of the interface.
-		MoveJoystick joystick = Add<MoveJoystick>(Make("Joystick", root.transform, new Vector3(-500, -250, 0)));
+		// A joystick on the HUD, and a corner view whose camera fits two corners of the interface.
+		MoveJoystick joystick = Add<MoveJoystick>(Make("Joystick", hud.transform, new Vector3(-500, -250, 0)));
 		joystick.uiRoot = uiRoot;
 		joystick.controller = player.GetComponent<CharacterController>();
 		joystick.speed = 0.1f;

@@ -91,5 +91,8 @@ public class ControlTests : HostTest
 		player.rotation = Quaternion.Euler(0, 90, 0);
 		Do("joy 0 1");
 		Assert.Equal(new Vector3(0.1f, 2, 0), player.position);
+		Do("press Pause");
+		Assert.Equal("no joystick on the screen", game.Run("joy 0 1"));
+		Assert.Equal(new Vector3(0.1f, 2, 0), player.position);
 	}
 }

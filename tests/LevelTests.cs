@@ -13,7 +13,8 @@ public class LevelTests : HostTest
 	public void ALevelLoadsWithTheHudPlayerPagesAndCreature()
 	{
 		Play();
-		Assert.Contains("HUD: \"0/8\" [Pause] [Flashlight] [Camera]", OnScreen());
+		Assert.Contains("HUD: \"0/8\" [Pause] [Flashlight] [Camera] Zoom", OnScreen());
+		Assert.DoesNotContain("(Pad)", OnScreen());
 		Assert.Contains(GameObject.FindGameObjectsWithTag("Respawn"), r => r.transform.position.x == player.position.x && r.transform.position.z == player.position.z);
 		GameObject[] spawns = GameObject.FindGameObjectsWithTag("PageSpawn");
 		Assert.Equal(8, spawns.Length);
@@ -64,6 +65,8 @@ public class LevelTests : HostTest
 			Assert.Equal(expected[pages] != null, gm.heart.audio.isPlaying);
 			if (expected[pages] != null) Assert.Equal(expected[pages], gm.heart.audio.clip.name);
 		}
+		Do("key K", "step 1", "press Main Menu", "press New Game", "press Level 1", "step 2");
+		Assert.False(gm.heart.audio.isPlaying);
 	}
 
 	[Fact]
@@ -174,6 +177,7 @@ public class LevelTests : HostTest
 		Assert.Contains("[Continue]", OnScreen());
 		Do("press Continue");
 		Assert.Contains("HUD:", OnScreen());
+		Assert.DoesNotContain("(Pad)", OnScreen());
 		Assert.Equal(1, Time.timeScale);
 		PlayerPrefs.DeleteKey("__RESUME__");
 		Do("background");

@@ -79,17 +79,22 @@ public class MenuTests : HostTest
 	[Fact]
 	public void OptionsSaveWithTheSensitivityFloorAndSurviveARestart()
 	{
-		Start();
-		Do("press Options");
+		Play();
+		Face(Named("Sign"));
+		Do("press Interact");
+		Assert.Equal("The sign reads: Keep out.", gm.notificationLabel.text);
+		Do("press Pause", "press Options");
 		Assert.Contains("Options: Sensitivity 0.80 Low Resolution [ ] Monochrome [ ] Language <English> [Half Resolution] [OK]", OnScreen());
 		Do("set Sensitivity 0.1", "set Language Spanish", "set Low Resolution on", "set Monochrome on");
 		Assert.Equal(640, UnityEngine.Screen.width);
 		Assert.NotNull(Camera.main.GetComponent<GrayscaleEffect>());
 		Do("press OK");
 		Assert.Equal(0.2f, gm.firstPersonControl.sensativity);
-		Assert.Equal("Has encontrado una página.", Localization.Localize("Page"));
 		Assert.Contains("Menu:", OnScreen());
+		Do("press Continue", "press Interact");
+		Assert.Equal("El cartel dice: Prohibido el paso.", gm.notificationLabel.text);
 
+		PlayerPrefs.DeleteKey("__RESUME__");
 		Start();
 		Assert.Equal(0.2f, gm.firstPersonControl.sensativity);
 		Assert.Equal("Spanish", Localization.instance.currentLanguage);
@@ -130,7 +135,9 @@ public class MenuTests : HostTest
 		Assert.Equal(720, UnityEngine.Screen.height);
 		Do("press OK", "press New Game", "press Level 1", "step 1", "press Pause");
 		Assert.Equal(1, Application.loadedLevel);
-		Do("press Title", "step");
+		Do("press Options", "press Half Resolution");
+		Assert.Equal(360, UnityEngine.Screen.height);
+		Do("press OK", "press Title", "step");
 		Assert.Equal(0, Application.loadedLevel);
 	}
 }

@@ -57,15 +57,16 @@ public class PartsTests : HostTest
 		Assert.True(uiSound.isPlaying);
 		Do("press Continue");
 
-		HearbeatGenerator heart = gm.heart.GetComponent<HearbeatGenerator>();
+		HearbeatGenerator heart = Named("Heartbeat Generator").GetComponent<HearbeatGenerator>();
 		heart.SetBeatsPerMinute(120);
 		heart.SetVolume(0.3f);
-		gm.heart.audio.clip = gm.heartBeat60;
+		heart.audio.Stop();
 		Do("step 0.4");
-		Assert.False(gm.heart.audio.isPlaying);
+		Assert.False(heart.audio.isPlaying);
 		Do("step 0.2");
-		Assert.True(gm.heart.audio.isPlaying);
-		Assert.Equal(0.3f, gm.heart.audio.volume);
+		Assert.True(heart.audio.isPlaying);
+		Assert.Equal(0.3f, heart.audio.volume);
+		Assert.False(gm.heart.audio.isPlaying);
 
 		player.position = Named("Rocks").transform.position + new Vector3(-4, 0, 0);
 		player.GetComponent<CharacterController>().Move(new Vector3(2, 0, 0));

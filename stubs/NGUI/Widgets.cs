@@ -1,6 +1,7 @@
 // Replacement for the NGUI interface library's members that the scripts call: the root, the
-// touch camera's last touch, SetActive over children, and widgets as plain state. The host stands
+// touch camera's last touch, SetActive as NGUI's for Unity 4, and widgets as plain state. The host stands
 // for UICamera: it sets currentCamera and lastTouchPosition and sends the widgets' messages.
+using System.Linq;
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour { public int manualHeight = 720; }
@@ -13,10 +14,12 @@ public class UICamera : MonoBehaviour
 
 public static class NGUITools
 {
+	// Switches the object itself; switching on also switches on its children where none is on yet.
 	public static void SetActive(GameObject go, bool state)
 	{
 		go.SetActive(state);
-		foreach (Transform child in go.transform.children) SetActive(child.gameObject, state);
+		if (state && !go.transform.children.Any(c => c.gameObject.activeSelf))
+			foreach (Transform child in go.transform.children) SetActive(child.gameObject, true);
 	}
 }
 

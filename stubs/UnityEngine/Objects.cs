@@ -106,8 +106,10 @@ namespace UnityEngine
 			return c;
 		}
 
+		// A destroyed object takes no message.
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{
+			if (destroyed) return;
 			bool found = false;
 			foreach (Component c in components.ToArray()) found |= Engine.Call(c, method, value);
 			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
