@@ -316,6 +316,7 @@ public class GameManager : MonoBehaviour {
 
 	private void PlayerKilledBySlender() {
 		audio.Stop();
+		audio.pitch = 1;
 		PlayAmbientAudio(false);
 		audio.PlayOneShot(deathAudioClip);
 		gameState = GameState.PlayerLost;
@@ -469,6 +470,8 @@ public class GameManager : MonoBehaviour {
 			} else {
 				NGUITools.SetActive(interactButton.gameObject, false);
 			}
+		} else {
+			NGUITools.SetActive(interactButton.gameObject, false);
 		}
 	}
 	
@@ -544,7 +547,8 @@ public class GameManager : MonoBehaviour {
 	void OnTapScreenButtonPressed() {
 		escapeTaps ++;
 		escapeProgressBar.sliderValue = (float)escapeTaps/(float)tapsNeededToEscape;
-		if ( escapeTaps > tapsNeededToEscape) {
+		if ( escapeTaps >= tapsNeededToEscape) {
+			audio.pitch = 1;
 			audio.PlayOneShot(struggleAudioClips[UnityEngine.Random.Range(0, struggleAudioClips.Length)]);
 			PlayerEscaped();
 		} else if (audio.isPlaying == false){
@@ -590,6 +594,7 @@ public class GameManager : MonoBehaviour {
 		firstPersonControl.ResetCamera();
 		
 		playerHeldBySlender = false;
+		audio.pitch = 1;
 		NGUITools.SetActive(tapScreenButton.gameObject, false);
 		NGUITools.SetActive(escapeProgressBar.gameObject, false);
 		GameObject slenderman = GameObject.FindGameObjectWithTag("Slenderman") ;

@@ -41,15 +41,15 @@ public class SlenderActive : FSMState
     //Only supports flat terrain
     public static Vector3 GetRandomPoint(Transform xform, float distance)
 	{
-		// Normalizing moves the point onto the circle's edge, so it lies exactly distance away in
-		// XZ.
+		// Normalizing moves the point onto the circle's edge, so it lies exactly distance away from
+		// xform in XZ.
 		Vector2 pt = UnityEngine.Random.insideUnitCircle.normalized * distance;
 		Vector3 pt2;
 
-		pt2.x = pt.x;
+		pt2.x = xform.position.x + pt.x;
 		// Height is fixed at 1, so this holds only where the ground is flat.
 		pt2.y = 1;
-		pt2.z = pt.y;
+		pt2.z = xform.position.z + pt.y;
 
 		return pt2;
 	}

@@ -18,8 +18,10 @@ public class SlenderNavigate : FSMState {
         {
 			Debug.Log(string.Format ("{0}: Entering", this));
 		}
-		// The agent is turned back on here because the spawn state turns it off after warping.
+		// The agent is turned back on here because the spawn state turns it off after warping, and
+		// resumed because Watching and Wait stop it.
 		parent.navMeshAgent.enabled = true;
+		parent.navMeshAgent.Resume();
 		parent.navMeshAgent.SetDestination(parent.player.transform.position);
 		parent.SetWalkAnimation();
 	}

@@ -40,10 +40,9 @@ public class SlenderWatching : FSMState {
 				if (seenCnt > 60) {
 					parent.GoToState (parent.S_SlenderTeleport);
 					parent.StartStatic ();
+					return;
 				}
 			} 
-			// This check still runs after a transition above in the same step, so a later
-			// GoToState can follow it.
 			float distance = parent.GetDistanceToPlayer ();
 
 			if (distance >= parent.navMeshAgent.stoppingDistance + 1.0f) {

@@ -32,8 +32,9 @@ public class TimmyNavigate : FSMState {
 			nma.SetDestination (parent.getPlayer ().transform.position);
 		} 
 
-        // Waits only once strictly inside stoppingDistance.
-        if (nma.remainingDistance < nma.stoppingDistance )
+        // Waits only once strictly inside stoppingDistance; until the first path is ready the
+        // remaining distance reads zero, which is no arrival.
+        if (nma.hasPath && nma.remainingDistance < nma.stoppingDistance )
         {
 			parent.GoToState (parent.S_TimmyWait);
         }

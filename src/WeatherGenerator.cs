@@ -12,7 +12,7 @@ public class WeatherGenerator : MonoBehaviour {
 
 	// value[0..1]
 	void SetRain(float value) {
-		particleSystem.emissionRate = maxEmissionRate / 2 * value;
+		particleSystem.emissionRate = maxEmissionRate * value;
 		// This reduces to Length * value; e.g. 4 clips at value 0.6 gives index 2.
 		int audioClipIndex = (int)(rainAudioClips.Length * (maxEmissionRate * value / maxEmissionRate));
 		// Value 1 would give index Length, so it is clamped to the last clip.

@@ -46,6 +46,11 @@ public class CreatureTests : HostTest
 			toPlayer.y = 0;
 			Assert.Equal(1, Vector3.Dot(creature.transform.forward, toPlayer.normalized), 3);
 		}
+		// Active places it 20 units from the player, wherever the player stands.
+		player.position += new Vector3(30, 0, 30);
+		creature.GoToState(creature.S_SlenderActive);
+		Do("step");
+		Assert.Equal(20, FlatDistance(creature.transform.position, player.position), 1);
 	}
 
 	[Fact]
@@ -77,6 +82,12 @@ public class CreatureTests : HostTest
 		Look(creature.transform.position);
 		Do("press Flashlight", "step 0.5");
 		Assert.IsType<SlenderNavigate>(creature.CurrentState);
+		// Seen in the light it stops; in the dark again it walks on.
+		Do("press Flashlight", "step");
+		Assert.IsType<SlenderWatching>(creature.CurrentState);
+		float stopped = FlatDistance(creature.transform.position, player.position);
+		Do("press Flashlight", "step 0.5");
+		Assert.True(FlatDistance(creature.transform.position, player.position) < stopped - 1);
 
 		creature.transform.position = player.position + player.forward * 4;
 		creature.GoToState(creature.S_SlenderWatching);
@@ -132,14 +143,14 @@ public class CreatureTests : HostTest
 	}
 
 	[Fact]
-	public void MoreThanPagesTimesTwoPlusOneTapsEscape()
+	public void PagesTimesTwoPlusOneTapsEscape()
 	{
 		Play();
 		Do("key P");
 		Hold();
 		Assert.Contains("[Tap Screen] Escape 0.00", OnScreen());
 		Assert.Equal(3, gm.tapsNeededToEscape);
-		Do("press Tap Screen", "press Tap Screen", "press Tap Screen");
+		Do("press Tap Screen", "press Tap Screen");
 		Assert.True(gm.playerHeldBySlender);
 		Assert.False(gm.firstPersonControl.acceptInput);
 		Do("press Tap Screen");
@@ -176,6 +187,8 @@ public class CreatureTests : HostTest
 	{
 		Play();
 		TimmyBasic timmy = (TimmyBasic)Object.FindObjectOfType(typeof(TimmyBasic));
+		// The player, far off, came into its view at the start: it runs, with no path yet to wait on.
+		Assert.IsType<TimmyNavigate>(timmy.CurrentState);
 		timmy.transform.rotation = Quaternion.identity;
 		player.position = timmy.transform.position + new Vector3(0, 1, -30);
 		timmy.Active();

@@ -52,6 +52,10 @@ public class LevelTests : HostTest
 		Do("press Interact", "step 3.1");
 		Assert.False(radio.audio.isPlaying);
 		Assert.Equal("", gm.notificationLabel.text);
+		// Looking up at the open sky hides the button.
+		gm.firstPersonControl.cameraMount.localRotation = Quaternion.Euler(-60, 0, 0);
+		Do("step");
+		Assert.StartsWith("no button", game.Run("press Interact"));
 	}
 
 	[Fact]

@@ -84,7 +84,7 @@ public class PartsTests : HostTest
 		WeatherGenerator rain = gm.weatherGenerator;
 		Invoke(rain, "SetRain", 1f);
 		Assert.Equal("rainHeavy", rain.audio.clip.name);
-		Assert.Equal(500, rain.particleSystem.emissionRate);
+		Assert.Equal(1000, rain.particleSystem.emissionRate);
 		Invoke(rain, "SetRain", 0.5f);
 		Assert.Equal("rainMedium", rain.audio.clip.name);
 		Assert.True(rain.audio.isPlaying);

@@ -111,10 +111,12 @@ namespace UnityEngine
 		}
 	}
 
-	// Walks straight toward its destination, at its own height, until within stoppingDistance.
+	// Walks straight toward its destination, at its own height, until within stoppingDistance. As
+	// in Unity, a path set is ready at the agent's next update, and Stop holds it until Resume.
 	public class NavMeshAgent : Behaviour
 	{
 		Vector3 destination;
+		bool pathPending, stopped;
 		public float speed = 3.5f;
 		public float stoppingDistance;
 		public bool hasPath { get; private set; }
@@ -125,15 +127,18 @@ namespace UnityEngine
 		{
 			NavMesh.SamplePosition(target, out NavMeshHit hit, 100, -1);
 			destination = hit.position;
-			hasPath = true;
+			pathPending = true;
 			return true;
 		}
-		public void Stop() { hasPath = false; }
+		public void Stop() { hasPath = false; stopped = true; }
+		public void Resume() { stopped = false; }
 		public bool Warp(Vector3 position) { transform.position = position; return true; }
 
 		void Update()
 		{
-			if (!hasPath || remainingDistance <= stoppingDistance) return;
+			hasPath |= pathPending;
+			pathPending = false;
+			if (stopped || !hasPath || remainingDistance <= stoppingDistance) return;
 			Vector3 target = destination;
 			target.y = transform.position.y;
 			transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
