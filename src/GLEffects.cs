@@ -75,7 +75,7 @@ public class GLEffects : MonoBehaviour {
         offset.x = Random.Range(0f, 1f);
         offset.y = scanLine; // set initial screen blick coordinate
         scanLine += 0.001f;
-        staticMaterial.SetTextureOffset("_MainTex", (Vector2) offset);
+        staticMaterial.SetTextureOffset("_MainTex", offset);
         staticMaterial.SetPass(0);
 
 

@@ -947,7 +947,7 @@ public class GameManager : MonoBehaviour {
 	
 	private void OnCameraButtonPressed() {
 		int pictureNumber = PlayerPrefs.GetInt("PictureNumber", 1);
-		string filepath = "Slender Man " + ((int)pictureNumber).ToString( "D8" ) + ".png";
+		string filepath = "Slender Man " + pictureNumber.ToString( "D8" ) + ".png";
 		Application.CaptureScreenshot(filepath );
 		Debug.Log("OnCameraButtonPressed: " + filepath);
 		PlayerPrefs.SetInt("PictureNumber", pictureNumber = pictureNumber + 1);
@@ -1059,7 +1059,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		if ( state) {
-			Screen.SetResolution((int)(origWidth / 2), (int)(origHeight / 2), true);
+			Screen.SetResolution(origWidth / 2, origHeight / 2, true);
 		} else {
 			Screen.SetResolution(origWidth, origHeight, true);
 		}
@@ -1069,12 +1069,12 @@ public class GameManager : MonoBehaviour {
 		GrayscaleEffect grayScaleEffect = null;
 		if ( state ) {
 			Debug.Log ("OnMonochromeActive: " + state);
-			grayScaleEffect = (GrayscaleEffect)(Camera.main.gameObject.GetComponent(typeof(GrayscaleEffect))) as GrayscaleEffect;
+			grayScaleEffect = Camera.main.gameObject.GetComponent(typeof(GrayscaleEffect)) as GrayscaleEffect;
 			Destroy(grayScaleEffect);
 			grayScaleEffect = (GrayscaleEffect)(Camera.main.gameObject.AddComponent(typeof(GrayscaleEffect)));
 			grayScaleEffect.enabled = true;
 		} else {
-			grayScaleEffect = (GrayscaleEffect)(Camera.main.gameObject.GetComponent(typeof(GrayscaleEffect))) as GrayscaleEffect;
+			grayScaleEffect = Camera.main.gameObject.GetComponent(typeof(GrayscaleEffect)) as GrayscaleEffect;
 			Destroy(grayScaleEffect);
 			
 		}

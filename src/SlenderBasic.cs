@@ -32,7 +32,7 @@ public class SlenderBasic : FSMSystem
         navMeshAgent = (NavMeshAgent)GetComponent("NavMeshAgent");
         Debug.Log("Nav Mesh Agent = " + navMeshAgent);
 
-        gameManager = (GameManager)(GameManager) UnityEngine.Object.FindObjectOfType(typeof(GameManager));
+        gameManager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
 
         Debug.Log("gameManager = " + gameManager);
         player = GameObject.FindGameObjectWithTag("Player");
