@@ -99,8 +99,7 @@ public class FreePad : MonoBehaviour
         // Offsets beyond the radius are pulled back onto the circle, keeping outputs within -1..1.
         if (direction.sqrMagnitude > backgroundRadiusSqr)
         {
-            Vector3 t = direction.normalized;
-            direction = t * backgroundRadius;
+            direction = direction.normalized * backgroundRadius;
         }
         UpdatePosition(direction);
         prevPos = direction;

@@ -428,8 +428,7 @@ public class GameManager : MonoBehaviour {
 	
 	// Morally questionable code which makes the camera bob when the player character is moving
 	private void CameraBob() {
-		Vector3 tempVect = Vector3.zero;
-		tempVect = cameraMount.transform.position;
+		Vector3 tempVect = cameraMount.transform.position;
 		lastCameraMountPos.y = tempVect.y;
 		cameraMountDist = Vector3.Distance(tempVect, lastCameraMountPos);
 		lastCameraMountPos = tempVect;
@@ -950,7 +949,7 @@ public class GameManager : MonoBehaviour {
 		string filepath = "Slender Man " + pictureNumber.ToString( "D8" ) + ".png";
 		Application.CaptureScreenshot(filepath );
 		Debug.Log("OnCameraButtonPressed: " + filepath);
-		PlayerPrefs.SetInt("PictureNumber", pictureNumber = pictureNumber + 1);
+		PlayerPrefs.SetInt("PictureNumber", pictureNumber + 1);
 	}
 	
 	private string levelToLoadName;

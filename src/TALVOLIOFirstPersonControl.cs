@@ -179,7 +179,7 @@ public class TALVOLIOFirstPersonControl : MonoBehaviour {
     private void RotateCamera () {
         // Sign is flipped so positive upDownRotation tilts up; each frame's step is clamped to
         // ±upDnLimit degrees.
-        float upDn = -upDownRotation * (2.0f * sensativity); ;
+        float upDn = -upDownRotation * (2.0f * sensativity);
         upDn = Mathf.Clamp(upDn, -upDnLimit, upDnLimit);
         cameraMount.Rotate(upDn, 0, 0);
         localRotation = cameraMount.localRotation;
