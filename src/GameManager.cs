@@ -172,18 +172,18 @@ public class GameManager : MonoBehaviour {
 		float[] distances = new float[32];
 		
 		
-		for( int i = 0; i < 32; i++)
+		for( int i = 0; i < distances.Length; i++)
 		{
 			distances[i] = 0f;
 		}
 		
-		int treeLayerMask = LayerMask.NameToLayer("Trees");
-		Debug.Log("TreeLayerMask = " + treeLayerMask );
-		distances[treeLayerMask] = 50f;
+		int treeLayer = LayerMask.NameToLayer("Trees");
+		Debug.Log("TreeLayer = " + treeLayer );
+		distances[treeLayer] = 50f;
 		
-		int detailLayerMask = LayerMask.NameToLayer("DetailObjects");
-		Debug.Log( "DetailObjetsLayerMask = " + detailLayerMask );
-		distances[LayerMask.NameToLayer("DetailObjects")] = 30f;
+		int detailLayer = LayerMask.NameToLayer("DetailObjects");
+		Debug.Log( "DetailObjectsLayer = " + detailLayer );
+		distances[detailLayer] = 30f;
 		
 		mainCamera.layerCullDistances = distances;
 			
@@ -208,7 +208,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	private void Update() {
-		interactiveObject();
+		UpdateInteractButton();
 
 		// Regular Gameplay Update Code
 		if ( gameState == GameState.Playing) {
@@ -448,15 +448,15 @@ public class GameManager : MonoBehaviour {
 		blinkIntensity = 1.0f;
 	}
 	
-	private void interactiveObject() {		
+	private void UpdateInteractButton() {		
 		if( Physics.Raycast(mainCamera.transform.position, mainCamera.transform.forward, out hit)) {
 			if ( interactButton == null) {
 				Debug.Log("Hmmm we lost the interact button");
 			}
 			if ( hit.distance <= interactDistance && hit.collider.gameObject.tag == "InteractiveObject") {
-				InteractiveObject temp = (hit.collider.gameObject.GetComponent(typeof(InteractiveObject))) as InteractiveObject;
-				if ( temp != null) {
-					InteractiveObject.Cursor cursor = temp.getCursor();
+				InteractiveObject interactive = (hit.collider.gameObject.GetComponent(typeof(InteractiveObject))) as InteractiveObject;
+				if ( interactive != null) {
+					InteractiveObject.Cursor cursor = interactive.getCursor();
 					if ( cursor == InteractiveObject.Cursor.Pickup) {
 						NGUITools.SetActive(useCursor.gameObject, false);
 						NGUITools.SetActive(pickUpCursor.gameObject, true);
@@ -918,9 +918,9 @@ public class GameManager : MonoBehaviour {
 	
 	private void OnInteractButtonPressed() {
 		hit.collider.gameObject.SendMessage("Interact", gameObject, SendMessageOptions.DontRequireReceiver);
-		InteractiveObject temp = (hit.collider.gameObject.GetComponent(typeof(InteractiveObject))) as InteractiveObject;
-		if ( temp != null) {
-			string localizeTag = temp.getLocalizeTag();
+		InteractiveObject interactive = (hit.collider.gameObject.GetComponent(typeof(InteractiveObject))) as InteractiveObject;
+		if ( interactive != null) {
+			string localizeTag = interactive.getLocalizeTag();
 			if ( localizeTag != null) {
 				DisplayNotification(Localization.Localize(localizeTag));
 			}

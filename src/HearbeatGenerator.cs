@@ -4,23 +4,23 @@ public class HearbeatGenerator : MonoBehaviour
 {
     private float waitTime;
 
-    private float curTime;
+    private float nextBeatTime;
 
 
     // Use this for initialization
     void Start()
     {
         // waitTime is still zero here; SetBeatsPerMinute sets both fields.
-        curTime = Time.time + waitTime;
+        nextBeatTime = Time.time + waitTime;
         SetBeatsPerMinute(50);
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (Time.time >= curTime)
+        if (Time.time >= nextBeatTime)
         {
-            curTime = Time.time + waitTime;
+            nextBeatTime = Time.time + waitTime;
             audio.Play();
 
         }
@@ -31,7 +31,7 @@ public class HearbeatGenerator : MonoBehaviour
     {
         // E.g. 50 bpm gives 1.2 s between beats; 0 bpm gives an infinite wait.
         waitTime = 60f/ bpm;
-        curTime = Time.time + waitTime;
+        nextBeatTime = Time.time + waitTime;
     }
 
     public void SetVolume(float volume)
